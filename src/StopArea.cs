@@ -7,7 +7,7 @@ public class StopArea : MonoBehaviour {
 
 	public Script_SpriteStudio_Root SSRoot;
 	public GameObject Popup;
-	public LockObject Unlock;
+	public StopArea Unlock;
 	public int LockCount = 1;
 
 
