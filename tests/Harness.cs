@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
 	{
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 		Engine.Reset();
+		UnityEngine.Random.InitState(0);
 		typeof(MainLogic).GetField("_addAd", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
 		Scenes.Register();
 		Console.SetOut(Out);

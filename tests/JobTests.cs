@@ -230,7 +230,7 @@ public class JobTests : GameTest
 		GameObject target = Find("set_treasure1(Clone)").transform.FindChild("target").gameObject;
 		Assert.True(Until(() => target.transform.position.x < 300, 8));
 		Hit(target);
-		Assert.True(Until(() => Find("set_walls(Clone)").transform.position.x > 1000, 8));
+		Assert.True(Until(() => Find("set_walls(Clone)") is GameObject next && next.transform.position.x > 1000, 8));
 		Logic.lose();
 		Wait(2.6f);
 		Tap("no");
