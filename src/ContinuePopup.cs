@@ -11,7 +11,6 @@ public class ContinuePopup : MonoBehaviour {
 
 	public void accept()
 	{
-		Audio.get().Play("se_accept1");
 		MainLogic.get()._ContinueCount++;
 		MainLogic.get().onContinue();
 		Destroy(gameObject);

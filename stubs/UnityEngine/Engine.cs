@@ -109,8 +109,7 @@ namespace UnityEngine
 		internal static bool Step(Delayed d)
 		{
 			bool more = false;
-			try { more = d.routine.MoveNext(); }
-			catch (Exception e) { Log(e); }
+			Guard(() => more = d.routine.MoveNext());
 			d.frame = frame;
 			d.due = more && d.routine.Current is WaitForSeconds w ? time + w.seconds : time;
 			return more;
@@ -134,8 +133,7 @@ namespace UnityEngine
 		{
 			MethodInfo m = Method(target.GetType(), name);
 			if (m == null) return false;
-			try { m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-			catch (TargetInvocationException e) { Log(e.InnerException); }
+			Guard(() => m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }));
 			return true;
 		}
 		internal static MethodInfo Method(Type type, string name)
@@ -150,6 +148,12 @@ namespace UnityEngine
 		{
 			Errors.Add(e);
 			Debug.LogError(e);
+		}
+		internal static void Guard(Action action)
+		{
+			try { action(); }
+			catch (TargetInvocationException e) { Log(e.InnerException); }
+			catch (Exception e) { Log(e); }
 		}
 
 		// ---- physics and rendering ----

@@ -46,6 +46,7 @@ namespace UnityEngine.Events
 			calls.Add(new PersistentCall { target = target, method = method, hasArgument = argument.HasValue, argument = argument ?? 0 });
 		}
 
+		/// <summary>Calls the inspector's calls, then the listeners; an exception is logged, as Unity does.</summary>
 		public void Invoke()
 		{
 			foreach (PersistentCall call in calls)
@@ -53,9 +54,9 @@ namespace UnityEngine.Events
 				{
 					var m = System.Linq.Enumerable.First(call.target.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic),
 						c => c.Name == call.method && c.GetParameters().Length == (call.hasArgument ? 1 : 0));
-					m.Invoke(call.target, call.hasArgument ? new object[] { call.argument } : null);
+					Engine.Guard(() => m.Invoke(call.target, call.hasArgument ? new object[] { call.argument } : null));
 				}
-			foreach (UnityAction listener in listeners.ToArray()) listener();
+			foreach (UnityAction listener in listeners.ToArray()) Engine.Guard(() => listener());
 		}
 	}
 }
