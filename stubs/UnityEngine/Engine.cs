@@ -41,8 +41,8 @@ namespace UnityEngine
 		/// <summary>Forgets every object, call and setting, as a fresh start of the player would.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToList()) Remove(go); destroyObjects.Clear(); destroyComponents.Clear(); invokes.Clear(); coroutines.Clear();
-			touching.Clear(); Errors.Clear();
+			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList()) Remove(go);
+			destroyObjects.Clear(); destroyComponents.Clear(); touching.Clear(); Errors.Clear();
 			Quit = false; time = 0; frame = 0; sceneToLoad = -1;
 			Input.Clear();
 		}
