@@ -33,14 +33,16 @@ namespace Example
 			if (words.Length == 0) return "";
 			switch (words[0])
 			{
-				case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); return "> waited " + words[1] + " s";
+				case "wait": Wait(Number(words[1])); return "> waited " + words[1] + " s";
 				case "tap": return Tap(words[1]) ? "> tapped " + words[1] : "> no button " + words[1];
-				case "touch": Touch(float.Parse(words[1]), float.Parse(words[2])); return "> touched " + words[1] + " " + words[2];
+				case "touch": Touch(Number(words[1]), Number(words[2])); return "> touched " + words[1] + " " + words[2];
 				case "key": Key(words[1]); return "> key " + words[1];
 				case "show": return Show();
 			}
 			return "> commands: wait S, tap NAME, touch X Y, key NAME, show";
 		}
+
+		static float Number(string word) { return float.Parse(word, System.Globalization.CultureInfo.InvariantCulture); }
 
 		public static void Wait(float seconds)
 		{

@@ -70,9 +70,9 @@ namespace Example
 			Image logo = Picture("logo", title);
 			Add<FadeScript>(logo.gameObject);
 			BlurBox(title);
-			Background background = Add<Background>(Make("background", ui, 0, 0),
-				"_Backgrounds", Enumerable.Range(1, 5).Select(s => Add<SpriteRenderer>(Make("bg" + s), "sprite", Art("bg_stage" + s, 1136, 640)).gameObject).ToArray());
-			foreach (GameObject bg in background._Backgrounds) bg.transform.SetParent(background.transform, false);
+			GameObject backgroundObject = Make("background", ui);
+			Background background = Add<Background>(backgroundObject,
+				"_Backgrounds", Enumerable.Range(1, 5).Select(s => Add<SpriteRenderer>(Make("bg" + s, backgroundObject), "sprite", Art("bg_stage" + s, 1136, 640)).gameObject).ToArray());
 			GameObject mission = Make("mission", ui, 0, 60);
 			Add<Mission>(mission, "MissionText", Arts("mission_jp", 7), "MissionTextEn", Arts("mission_en", 7), "_MissionText", Add<SpriteRenderer>(mission));
 			Add<FadeScript>(mission);

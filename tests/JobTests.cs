@@ -180,6 +180,7 @@ public class JobTests : GameTest
 		Assert.Equal(1, Logic._ContinueCount);
 		Assert.Equal(next + 1000, Stage.get()._nextSetDistance);
 		Assert.True(Until(() => Logic.m_GameState == MainLogic.GameState.action, 3));
+		Assert.Single(Out.ToString().Split('\n'), l => l == "[sound] play stage1");
 		Logic.lose();
 		Wait(2.6f);
 		Assert.Null(Find<ContinuePopup>());
