@@ -160,10 +160,11 @@ namespace UnityEngine
 
 		static void Physics()
 		{
-			foreach (GameObject go in Live().Where(o => o.activeInHierarchy))
+			List<GameObject> active = Live().Where(o => o.activeInHierarchy).ToList();
+			foreach (GameObject go in active)
 				foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>())
 					go.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-			var colliders = Live().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+			var colliders = active.SelectMany(o => o.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
