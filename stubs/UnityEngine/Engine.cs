@@ -165,13 +165,13 @@ namespace UnityEngine
 				foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>())
 					go.transform.position += (Vector3)(body.velocity * Time.deltaTime);
 			var colliders = active.SelectMany(o => o.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+			var bodies = colliders.Select(c => c.gameObject.GetComponentInParent<Rigidbody2D>()).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider2D a = colliders[i], b = colliders[j];
-					Rigidbody2D ra = a.gameObject.GetComponentInParent<Rigidbody2D>(), rb = b.gameObject.GetComponentInParent<Rigidbody2D>();
-					if ((ra == null && rb == null) || ra == rb || !a.Overlaps(b)) continue;
+					if ((bodies[i] == null && bodies[j] == null) || bodies[i] == bodies[j] || !a.Overlaps(b)) continue;
 					now.Add((a, b));
 					string message = touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
 					foreach (MonoBehaviour m in a.gameObject.GetComponents<MonoBehaviour>()) Call(m, message, b);
