@@ -93,7 +93,7 @@ namespace Example
 			pauseButton.SetActive(false);
 
 			GameObject bottomCenter = Make("bottom_center", ui, 0, -200);
-			GameObject[] stageButtons = Enumerable.Range(0, 5).Select(i => {
+			GameObject[] stageButtons = Enumerable.Range(0, tutorial ? 0 : 5).Select(i => {
 				Button b = Press("stage" + (i + 1), bottomCenter, 0, 0, data, "setStage", i);
 				b.onClick.AddPersistentListener(logic, "showWeponSelect");
 				Add<StageButton>(b.gameObject, "index", i);
@@ -147,7 +147,7 @@ namespace Example
 				Box(explosion, 200, 200, "Syuriken");
 				Add<Rigidbody2D>(explosion);
 				Add<SpriteRenderer>(explosion, "sprite", Art("explosion"));
-				Add<Syuriken>(explosion, "lifeTime", 0.5f, "SeName_Hit", "se_explosion");
+				Add<Syuriken>(explosion, "lifeTime", 0.5f, "SeName_Hit", "se_explosion", "syncStage", true);
 				explosion.SetActive(false);
 			}
 			GameObject hitEffect = null;
@@ -159,7 +159,7 @@ namespace Example
 			}
 			return Add<Syuriken>(go, "syuriken_main", main, "syuriken_blur", blur, "ammo", 2 + level, "recoverytime", 1.5f - 0.1f * level,
 				"explosion", explosion, "hitEffect", hitEffect, "penetrate", weapon == 3 ? 2 : 0, "unDestroy", level == 5,
-				"SeName_Throw", "se_throw", "SeName_Hit", weapon == 1 ? "" : "se_hit");
+				"SeName_Throw", "se_throw", "SeName_Hit", weapon == 1 ? "" : weapon == 4 ? "se_explosion" : "se_hit");
 		}
 
 		static GameObject[] Parts(string name)
@@ -207,8 +207,9 @@ namespace Example
 			GameObject set = StageSet("set_chain");
 			GameObject first = StopAreaAt(set, 0, null, 2);
 			first.GetComponent<StopArea>().Unlock = StopAreaAt(set, 400).GetComponent<StopArea>();
-			TargetAt(set, 200, 180, UnLockType.weapon, 4, first);
+			TargetAt(set, 200, 180, UnLockType.none, 0, first);
 			TargetAt(set, 200, -20, UnLockType.none, 0, first);
+			TargetAt(set, 500, -150, UnLockType.any, 0, null);
 			WallAt(set, 350, 100, "Reflect", 90);
 			WallAt(set, 600, 200, "WallType2");
 			return set;

@@ -11,6 +11,8 @@ public class Pausable : MonoBehaviour {
 	List<MonoBehaviour> pausedBehaviours = new List<MonoBehaviour>();
 	List<Rigidbody> pausedBodies = new List<Rigidbody>();
 	List<RigidbodyVelocity> velocities = new List<RigidbodyVelocity>();
+	List<Rigidbody2D> pausedBodies2D = new List<Rigidbody2D>();
+	List<Vector2> velocities2D = new List<Vector2>();
 
 	public bool pausing {
 		get { return _pausing; }
@@ -36,6 +38,12 @@ public class Pausable : MonoBehaviour {
 			body.velocity = Vector3.zero;
 			body.angularVelocity = Vector3.zero;
 		}
+		foreach (Rigidbody2D body in GetComponentsInChildren<Rigidbody2D>())
+		{
+			pausedBodies2D.Add(body);
+			velocities2D.Add(body.velocity);
+			body.velocity = Vector2.zero;
+		}
 	}
 
 	void Resume()
@@ -50,8 +58,14 @@ public class Pausable : MonoBehaviour {
 			pausedBodies[i].velocity = velocities[i].velocity;
 			pausedBodies[i].angularVelocity = velocities[i].angularVeloccity;
 		}
+		for (int i = 0; i < pausedBodies2D.Count; i++)
+		{
+			if (pausedBodies2D[i]) pausedBodies2D[i].velocity = velocities2D[i];
+		}
 		pausedBehaviours.Clear();
 		pausedBodies.Clear();
 		velocities.Clear();
+		pausedBodies2D.Clear();
+		velocities2D.Clear();
 	}
 }

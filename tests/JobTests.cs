@@ -254,11 +254,17 @@ public class JobTests : GameTest
 		Logic.showPause();
 		Assert.Null(Find<Pause>());
 		Run();
+		Vector2 cat = Screen(Player.get().gameObject);
+		Touch(cat.x + 100, cat.y + 100);
+		Syuriken star = Find<Syuriken>();
+		Wait(0.1f);
 		Tap("pause");
 		Assert.Equal(MainLogic.GameState.pause, Logic.m_GameState);
 		float x = Stage.get().transform.position.x;
+		Vector3 thrown = star.transform.position;
 		Wait(1);
 		Assert.Equal(x, Stage.get().transform.position.x);
+		Assert.Equal(thrown, star.transform.position);
 		Tap("resume");
 		Wait(0.9f);
 		Assert.False(Stage.get().enabled);
