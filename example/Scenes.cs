@@ -314,7 +314,7 @@ namespace Example
 			GameObject other = Make("other", window, 0, -150);
 			Result result = Add<Result>(window, "_RankRoot", rankRoot, "_OtherRoot", other, "_Rank", rank,
 				"_BestScore", ScoreView("best_score", window, 0, 180), "_Score", ScoreView("score", window, 0, 100),
-				"rankSprite", Arts("rank", 6), "rankAmount", new[] { 0, 1000, 3000, 6000, 10000, 20000, int.MaxValue },
+				"rankSprite", Arts("rank", 6), "rankAmount", new[] { 0, 1000, 3000, 6000, 10000, 20000 },
 				"weaponPopup", Enumerable.Range(1, 30).Select(i => Window<ResultPopup>("weapon_popup" + i, "close", "close").gameObject).ToArray(),
 				"newRecord", Picture("new_record", window, 250, 100).gameObject,
 				"_LastMission", Window<ResultPopup>("last_mission_popup", "close", "close").gameObject);

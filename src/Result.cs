@@ -258,7 +258,7 @@ public class Result : MonoBehaviour {
 	//ランクビュー更新
 	public void updateRankView()
 	{
-		// Rank only rises. nextRankAmount always holds rankAmount[currentRank + 1].
+		// Rank only rises. nextRankAmount holds rankAmount[currentRank + 1], or int.MaxValue at the top rank.
 		if(currentRank >= rankAmount.Length )
 		{
 			return;
@@ -275,7 +275,7 @@ public class Result : MonoBehaviour {
 				// Several ranks can pass in one frame. With thresholds {0, 1000, 5000} and score
 				// 1200, rank becomes 1 and the next threshold is 5000.
 				currentRank+=1;
-				nextRankAmount = rankAmount[currentRank+1];
+				nextRankAmount = (currentRank+1 < rankAmount.Length) ? rankAmount[currentRank+1] : int.MaxValue;
 			}
 
 			_Rank.sprite = rankSprite[currentRank];

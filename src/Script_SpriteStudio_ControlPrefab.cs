@@ -40,8 +40,8 @@ public class Script_SpriteStudio_ControlPrefab : MonoBehaviour
 	{
 		if(null != PrefabUnderControl)
 		{
-			// Links the child created here back to this control object.
-			GameObject ObjectSource = Library_SpriteStudio.Miscellaneousness.Asset.PrefabInstantiateChild(gameObject, (GameObject)PrefabUnderControl);
+			// Links the child made in Awake back to this control object.
+			GameObject ObjectSource = (null != _Root) ? _Root.gameObject : null;
 
 			if(null != ObjectSource)
 			{

@@ -25,6 +25,10 @@ public class StopArea : MonoBehaviour {
 	}
 
 	public void unLock(){
+		// An open gate stays open.
+		if(LockCount <= 0){
+			return;
+		}
 		LockCount--;
 		if(LockCount <= 0){
 			SSRoot.AnimationPlay(SSRoot.IndexGetAnimation("gimic_03_panel_off"),-1, -1, 0f, Script_SpriteStudio_Root.PlayStyle.NO_CHANGE, string.Empty, int.MinValue, string.Empty, int.MaxValue);

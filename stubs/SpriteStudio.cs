@@ -16,12 +16,10 @@ public static class Library_SpriteStudio
 	{
 		public static class Asset
 		{
-			/// <summary>Instantiates the prefab as a child of parent, or gives back the child already made from it.</summary>
+			/// <summary>Instantiates the prefab as a child of parent.</summary>
 			public static GameObject PrefabInstantiateChild(GameObject parent, GameObject prefab)
 			{
 				if (prefab == null) return null;
-				Transform made = parent.transform.FindChild(prefab.name);
-				if (made != null) return made.gameObject;
 				GameObject child = UnityEngine.Object.Instantiate(prefab, parent.transform);
 				child.name = prefab.name;
 				return child;

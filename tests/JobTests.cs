@@ -147,6 +147,7 @@ public class JobTests : GameTest
 		Hit(target);
 		Assert.Equal(800, Logic._Score.getScore());
 		Assert.False(area.getLock());
+		Assert.Equal("gimic_03_panel_off", area.GetComponentsInChildren<Script_SpriteStudio_Root>().Single().AnimationName);
 		Assert.Equal("gimic_01_button_orange_off", target.GetComponentsInChildren<Script_SpriteStudio_Root>()[0].AnimationName);
 		Assert.False(target.GetComponent<BoxCollider2D>().enabled);
 		Assert.False(Timer.get().active);

@@ -280,7 +280,7 @@ public class RuleTests : GameTest
 		Tap("retry");
 		Assert.True(Until(() => Logic.m_GameState == MainLogic.GameState.action, 4));
 		PlayerData.get().setBestScore(100000);
-		Logic._Score.setScore(6500);
+		Logic._Score.setScore(25000);
 		Logic._UnLockDataList.Add(new UnLockData { type = UnLockData.UnLockType.weapon, index = 7 });
 		Logic.lose();
 		Wait(2.6f);
@@ -288,7 +288,7 @@ public class RuleTests : GameTest
 		Wait(1.25f);
 		Out.GetStringBuilder().Clear();
 		Touch(500, 300);
-		Assert.Equal("rank3", Find<Result>()._Rank.sprite.name);
+		Assert.Equal("rank5", Find<Result>()._Rank.sprite.name);
 		Assert.Single(Out.ToString().Split('\n'), l => l == "[sound] se_item_get");
 		Wait(1.3f);
 		Assert.Equal(6, PlayerData.get().currentMission);
