@@ -723,7 +723,7 @@ public class MainLogic : MonoBehaviour {
 
         // With mag 1 the height stays 150; integer division would truncate for other
         // magnifications.
-        int height = (int)(150 / mag);
+        int height = 150 / mag;
         get().pushDebugText(height.ToString());
         get().pushDebugText(Screen.height.ToString());
         get().pushDebugText(ve.y.ToString());

@@ -190,7 +190,7 @@ public class Player : MonoBehaviour {
 					Audio.get().Play("se_accept1");
 
 					// Centered on the front UI layer at unit scale.
-					GameObject _Popup = (GameObject)Instantiate(area.Popup , MainUI.get()._Front.transform);
+					GameObject _Popup = Instantiate(area.Popup , MainUI.get()._Front.transform);
 					_Popup.transform.localPosition = new Vector3(0 , 0 , 0);
 					_Popup.transform.localScale = new Vector3(1,1,1);
 
@@ -254,7 +254,7 @@ public class Player : MonoBehaviour {
 			syuriken_left--;
 
 			//生成
-			GameObject go = (GameObject)Instantiate(m_syuriken.gameObject , transform.position , Quaternion.identity);
+			GameObject go = Instantiate(m_syuriken.gameObject , transform.position , Quaternion.identity);
 			go.transform.SetParent(Stage.get().gameObject.transform);
 
 

@@ -127,7 +127,7 @@ public class Result : MonoBehaviour {
 
 			if(_TargetScore > s)
 			{
-				_Score.setScore((int)s);
+				_Score.setScore(s);
 
 				//サウンド
 				if(se_timer < 0)
@@ -246,7 +246,7 @@ public class Result : MonoBehaviour {
 
 		foreach(GameObject popup in ResultPopupList)
 		{
-			GameObject go = (GameObject)Instantiate(popup);
+			GameObject go = Instantiate(popup);
 			// Popups are siblings of this window, so destroying the window leaves them in place.
 			go.transform.parent = this.transform.parent;
 			go.transform.localPosition = new Vector3(0 , 0 , 0);

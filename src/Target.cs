@@ -91,7 +91,7 @@ public class Target : MonoBehaviour {
 			if(syuriken.hitEffect){
 				GameObject ef = Instantiate(syuriken.hitEffect);
 				ef.transform.position = new Vector3(transform.position.x, transform.position.y, 0);
-				ef.transform.rotation = Quaternion.Euler(0, 0, (float)Random.Range(0, 360));
+				ef.transform.rotation = Quaternion.Euler(0, 0, Random.Range(0, 360));
 				ef.transform.parent = transform.parent;
 				ef.SetActive(true);
 				Audio.get().Play(syuriken.SeName_Hit);
@@ -115,7 +115,7 @@ public class Target : MonoBehaviour {
 			obj.SendMessage("unLock");
 		}
 		// Score grows 20% per level; e.g. 800 at level 3 gives 1280.
-		MainLogic.get()._Score.addScore((int)(score+(float)score*(float)Stage.get()._Level/(float)5));
+		MainLogic.get()._Score.addScore((int)(score+(float)score*Stage.get()._Level/5));
         if(SSRoot)
         {
             SSRoot.AnimationPlay(SSRoot.IndexGetAnimation(unLockAnimation), 1, -1, 0f, Script_SpriteStudio_Root.PlayStyle.NO_CHANGE, string.Empty, int.MinValue, string.Empty, int.MaxValue);

@@ -167,7 +167,7 @@ public class WeaponSelect : MonoBehaviour {
     public void showUnlockPopup()
     {
         Audio.get().Play("se_accept1");
-        GameObject temp = Instantiate(_UnlockPopup, MainUI.get()._Front.transform) as GameObject;
+        GameObject temp = Instantiate(_UnlockPopup, MainUI.get()._Front.transform);
         // Centers the popup in the front layer.
         temp.transform.localPosition = new Vector3(0, 0, 0);
     }
