@@ -89,9 +89,9 @@ public class MainLogic : MonoBehaviour {
         if (Audio.get() == null)
         {
             //プレハブからゲームオブジェクトを作る。
-            Audio BGM_ = GameObject.Instantiate(_Se);
+            Audio SE_ = GameObject.Instantiate(_Se);
             //制作したゲームオブジェクトをapplication内に存在させておくためにdonedestroyonload
-            GameObject.DontDestroyOnLoad(BGM_.gameObject);
+            GameObject.DontDestroyOnLoad(SE_.gameObject);
         }
 
 
@@ -449,10 +449,10 @@ public class MainLogic : MonoBehaviour {
         m_GameState = GameState.none;
         // The next spawn distance is kept across reset and pushed 1000 further on, matching the
         // 1000 unit slide of the stage below, so play resumes past the point of death.
-        float lastSortDistance = Stage.get()._nextSetDistance;
+        float lastSetDistance = Stage.get()._nextSetDistance;
 
         Stage.get().reset();
-        Stage.get()._nextSetDistance = 1000 + lastSortDistance;
+        Stage.get()._nextSetDistance = 1000 + lastSetDistance;
 
         _Background.changeBackGround(PlayerData.get().selectedStage);
 

@@ -27,7 +27,7 @@ public class Target : MonoBehaviour {
 		}
 
 		if (_UnLockType == UnLockData.UnLockType.any) {
-			int a = Random.Range (0, 100);
+			int roll = Random.Range (0, 100);
 			int stageid = PlayerData.get ().selectedStage;
 			// Each stage owns five weapon ids; e.g. stage 1 covers 6 to 10.
 			int currentWeapon = 1+stageid*5;
@@ -48,9 +48,9 @@ public class Target : MonoBehaviour {
 			}
 			Debug.Log ("index"+currentWeapon);
 			Debug.Log (anyObjectRate_Weapon);
-			// Roll a in 0..99: below the weapon rate gives a weapon, the next 15 a treasure
+			// The roll is 0..99: below the weapon rate gives a weapon, the next 15 a treasure
 			// display, else the target hides.
-			if(a<anyObjectRate_Weapon && !gotWeapon){
+			if(roll<anyObjectRate_Weapon && !gotWeapon){
 				string id = (stageid+1).ToString();
 				string animationOn = "gimic_07_weapon_stage"+id+"_on";
 				string animationOff = "gimic_07_weapon_stage"+id+"_off";
@@ -59,7 +59,7 @@ public class Target : MonoBehaviour {
 				unLockAnimation = animationOff;
 				score = 0;
 				_UnLockIndex = currentWeapon;
-			}else if(a<anyObjectRate_Weapon+anyObjectRate_Treasure){
+			}else if(roll<anyObjectRate_Weapon+anyObjectRate_Treasure){
 				// Owned treasure only shows a scoring target; unowned ones hide it, as the stage
 				// spawns that treasure itself.
 				if(PlayerData.get().isOwnTresure(stageid)){

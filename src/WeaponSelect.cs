@@ -86,8 +86,8 @@ public class WeaponSelect : MonoBehaviour {
 
         // Same layout as WeaponCell.unlock minus one for the zero-based array, e.g. weapon 2 level
         // 3 gives 7.
-        int a = (PlayerData.get().selectedWeapon - 1) * 5 + PlayerData.get().selectedWeaponLevel - 1;
-        _weaponCells[a].selected();
+        int selectedCell = (PlayerData.get().selectedWeapon - 1) * 5 + PlayerData.get().selectedWeaponLevel - 1;
+        _weaponCells[selectedCell].selected();
     }
 
     void onAccept()
