@@ -76,21 +76,21 @@ public class PlayerData : MonoBehaviour {
 		// treasure holds.
 		if(tre != null)
 		{
-			unLockTreasure = GetObject<UnLockObjectData>("unLockTreasure").index;
+			unLockTreasure = tre.index;
 		}
 
 		//開放武器
 		UnLockObjectData wea = GetObject<UnLockObjectData>("unLockWeapon");
 		if(wea != null)
 		{
-			unLockWeapon = GetObject<UnLockObjectData>("unLockWeapon").index;
+			unLockWeapon = wea.index;
 		}
 
 		//使用可能武器
 		UnLockObjectData use = GetObject<UnLockObjectData>("usefulWeapon");
 		if(use != null)
 		{
-			usefulWeapon = GetObject<UnLockObjectData>("usefulWeapon").index;
+			usefulWeapon = use.index;
 		}
 			
 		//音楽設定
