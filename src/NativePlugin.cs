@@ -9,9 +9,9 @@ public class NativePlugin{
 	[DllImport ("__Internal")] private static extern int getScreenSizeY_();
      
     public static int getScreenSizeX(){
-		return NativePlugin.getScreenSizeX_();
+		return getScreenSizeX_();
 	}
     public static int getScreenSizeY(){
-        return NativePlugin.getScreenSizeY_();
+        return getScreenSizeY_();
     }
 }

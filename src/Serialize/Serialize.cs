@@ -18,9 +18,9 @@ namespace Serialize
 		{
 			// Built once and cached; later edits to the list are not reflected in the dictionary.
 			if (table == null) {
-				this.table = TableBase<TKey, TValue, Type>.ConvertListToDictionary(this.list);
+				table = ConvertListToDictionary(list);
 			}
-			return this.table;
+			return table;
 		}
 
 		public List<Type> GetList(){
