@@ -290,7 +290,7 @@ public class Result : MonoBehaviour {
 			iTween.ScaleTo(_Rank.gameObject , iTween.Hash("x" , 1f , "y" , 1f , "time" , 0.5f ,"delay" , 0.05f ));
 
 			//フェード
-			_Rank.GetComponent<Image>().color = new Color(1 , 1 , 1 , 0);
+			_Rank.color = new Color(1 , 1 , 1 , 0);
 			StartCoroutine( BRD.DelayMethod(0.05f , ()=>{
 				_Rank.GetComponent<FadeScript>().FadeIn(0.15f  , new Color(1,1,1));
 			}));

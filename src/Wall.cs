@@ -51,7 +51,7 @@ public class Wall : MonoBehaviour {
                 if (main.unDestroy) return;
                 // Reflects the star's heading off this wall's facing vector, then converts back to
                 // degrees.
-                main.m_degree = VectorToDegree(Vector2.Reflect(col.GetComponent<Syuriken>().DegreeToVector(), DegreeToVector()));
+                main.m_degree = VectorToDegree(Vector2.Reflect(main.DegreeToVector(), DegreeToVector()));
                 // The -90 matches the offset used when turning degrees into a vector.
                 main.syuriken_main.gameObject.transform.eulerAngles = new Vector3(0.0f, 0.0f, main.m_degree - 90);
             }
